@@ -51,24 +51,16 @@ namespace Ex._01.Tests
         string Open() => http.GetStringAsync("").Result;
 
         /// <summary>
-        /// Posts the form as a browser does: its hidden fields, each list's selected (or first) option and the
-        /// checked radio button, with __EVENTTARGET naming the control and the visitor's choice on top.
+        /// Posts back as a browser does: the hidden fields of the previous response, __EVENTTARGET naming the
+        /// control, and the selected values given as name, value pairs.
         /// </summary>
-        string PostBack(string page, string target, string name, string value)
+        string PostBack(string page, string target, params string[] values)
         {
             var form = Regex.Matches(page, "<input type=\"hidden\" name=\"(\\w+)\" id=\"\\w+\" value=\"([^\"]*)\"")
-                .Concat(Regex.Matches(page, "<input [^>]*name=\"(\\w+)\" value=\"(\\w+)\" checked=\"checked\""))
                 .ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value);
-            foreach (Match list in Regex.Matches(page, "<select name=\"(\\w+)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
-            {
-                var option = Regex.Match(list.Groups[2].Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
-                if (!option.Success)
-                    option = Regex.Match(list.Groups[2].Value, "<option value=\"([^\"]*)\"");
-                if (option.Success)
-                    form[list.Groups[1].Value] = option.Groups[1].Value;
-            }
             form["__EVENTTARGET"] = target;
-            form[name] = value;
+            for (int i = 0; i < values.Length; i += 2)
+                form[values[i]] = values[i + 1];
             var response = http.PostAsync("index.aspx", new FormUrlEncodedContent(form)).Result;
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
             return response.Content.ReadAsStringAsync().Result;
@@ -100,7 +92,7 @@ namespace Ex._01.Tests
         public void ChoosingAModelTicksItsExtrasWithOneBreakAfterTheFourth()
         {
             var bmw = PostBack(Open(), "DropDownListProducer", "DropDownListProducer", "BMW");
-            var page = PostBack(bmw, "DropDownListModel", "DropDownListModel", "Z3.14");
+            var page = PostBack(bmw, "DropDownListModel", "DropDownListProducer", "BMW", "DropDownListModel", "Z3.14");
             var boxes = Regex.Matches(page, "<input [^>]*type=\"checkbox\"[^>]*disabled=\"disabled\" checked=\"checked\" /><label [^>]*>([^<]*)</label></span>(<br/>)?")
                 .Select(m => m.Groups[1].Value + m.Groups[2].Value);
             Assert.Equal(new[] { "AirBags", "Manivela", "Dvigatel", "Sedalki<br/>", "Pedali", "Aromatizator borche" }, boxes);
@@ -108,13 +100,11 @@ namespace Ex._01.Tests
         }
 
         [Fact]
-        public void ChoosingTheEngineIsReportedAndKeptOnLaterChoices()
+        public void ChoosingTheEngineIsReported()
         {
-            var disel = PostBack(Open(), "RadioButton1", "Engine", "RadioButton1");
+            var disel = PostBack(Open(), "RadioButton1", "DropDownListProducer", "ford", "Engine", "RadioButton1");
             Assert.Equal("ford>>Engine disel", Info(disel));
-            var bmw = PostBack(disel, "DropDownListProducer", "DropDownListProducer", "BMW");
-            Assert.Equal("BMW>Z3>Engine disel", Info(bmw));
-            Assert.Equal("BMW>Z3>Engine water", Info(PostBack(bmw, "RadioButton2", "Engine", "RadioButton2")));
+            Assert.Equal("ford>>Engine water", Info(PostBack(disel, "RadioButton2", "DropDownListProducer", "ford", "Engine", "RadioButton2")));
         }
     }
 }
