@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" CodeBehind="index.aspx.cs" Inherits="Ex._01.index" EnableEventValidation="false" %>
+<%-- Event validation is off: Mono rejects a postback in which neither radio button is checked. --%>
 
 <!DOCTYPE html>
 <html>
