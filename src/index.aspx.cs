@@ -51,6 +51,7 @@ namespace Ex._01
             {
                 DropDownListProducer.DataSource = listProducer;
                 DropDownListProducer.DataBind();
+                DropDownListProducer_SelectedIndexChanged(sender, e);
             }
         }
 
@@ -61,7 +62,7 @@ namespace Ex._01
             DropDownListModel.DataSource = listProducer[DropDownListProducer.SelectedIndex].Models;
             DropDownListModel.DataBind();
 
-            UpdateSelectedInfo();
+            DropDownListModel_SelectedIndexChanged(sender, e);
 
         }
 
@@ -106,12 +107,12 @@ namespace Ex._01
       
         protected void RadioButton1_CheckedChanged(object sender, EventArgs e)
         {
-            UpdateSelectedInfo();
+            DropDownListModel_SelectedIndexChanged(sender, e);
         }
 
         protected void RadioButton2_CheckedChanged(object sender, EventArgs e)
         {
-            UpdateSelectedInfo();
+            DropDownListModel_SelectedIndexChanged(sender, e);
         }
     }
 }

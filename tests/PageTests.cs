@@ -70,14 +70,19 @@ namespace Ex._01.Tests
             Regex.Matches(Regex.Match(page, "<select name=\"" + list + "\".*?</select>", RegexOptions.Singleline).Value, ">([^<]*)</option>")
                 .Select(m => m.Groups[1].Value);
 
+        static IEnumerable<string> Boxes(string page) =>
+            Regex.Matches(page, "<input [^>]*type=\"checkbox\"[^>]*disabled=\"disabled\" checked=\"checked\" /><label [^>]*>([^<]*)</label></span>(<br/>)?")
+                .Select(m => m.Groups[1].Value + m.Groups[2].Value);
+
         static string Info(string page) => Regex.Match(page, "water</label>\\s*<br />\\s*([^<]*?)\\s*<").Groups[1].Value;
 
         [Fact]
-        public void OpeningListsTheMakersAndNoModels()
+        public void OpeningListsTheMakersAndTheFirstMakersModels()
         {
             var page = Open();
             Assert.Equal(new[] { "ford", "BMW", "Lada" }, Options(page, "DropDownListProducer"));
-            Assert.Empty(Options(page, "DropDownListModel"));
+            Assert.Equal(new[] { "focus", "fiesta", "Raketa" }, Options(page, "DropDownListModel"));
+            Assert.Equal(new[] { "AirBags", "RusSmukach", "Klimatik", "Manivela<br/>", "Dvigatel", "Sedalki" }, Boxes(page));
         }
 
         [Fact]
@@ -85,6 +90,7 @@ namespace Ex._01.Tests
         {
             var page = PostBack(Open(), "DropDownListProducer", "DropDownListProducer", "BMW");
             Assert.Equal(new[] { "Z3", "Z4", "Z3.14" }, Options(page, "DropDownListModel"));
+            Assert.Equal(new[] { "AirBags", "Klimatik", "Manivela", "Dvigatel<br/>", "Djanti ot karuca", "remarke" }, Boxes(page));
             Assert.Equal("BMW>Z3>Engine water", Info(page));
         }
 
@@ -93,18 +99,18 @@ namespace Ex._01.Tests
         {
             var bmw = PostBack(Open(), "DropDownListProducer", "DropDownListProducer", "BMW");
             var page = PostBack(bmw, "DropDownListModel", "DropDownListProducer", "BMW", "DropDownListModel", "Z3.14");
-            var boxes = Regex.Matches(page, "<input [^>]*type=\"checkbox\"[^>]*disabled=\"disabled\" checked=\"checked\" /><label [^>]*>([^<]*)</label></span>(<br/>)?")
-                .Select(m => m.Groups[1].Value + m.Groups[2].Value);
-            Assert.Equal(new[] { "AirBags", "Manivela", "Dvigatel", "Sedalki<br/>", "Pedali", "Aromatizator borche" }, boxes);
+            Assert.Equal(new[] { "AirBags", "Manivela", "Dvigatel", "Sedalki<br/>", "Pedali", "Aromatizator borche" }, Boxes(page));
             Assert.Equal("BMW>Z3.14>Engine water", Info(page));
         }
 
         [Fact]
         public void ChoosingTheEngineIsReported()
         {
-            var disel = PostBack(Open(), "RadioButton1", "DropDownListProducer", "ford", "Engine", "RadioButton1");
-            Assert.Equal("ford>>Engine disel", Info(disel));
-            Assert.Equal("ford>>Engine water", Info(PostBack(disel, "RadioButton2", "DropDownListProducer", "ford", "Engine", "RadioButton2")));
+            var disel = PostBack(Open(), "RadioButton1", "DropDownListProducer", "ford", "DropDownListModel", "focus", "Engine", "RadioButton1");
+            Assert.Equal("ford>focus>Engine disel", Info(disel));
+            var water = PostBack(disel, "RadioButton2", "DropDownListProducer", "ford", "DropDownListModel", "focus", "Engine", "RadioButton2");
+            Assert.Equal("ford>focus>Engine water", Info(water));
+            Assert.Equal(Boxes(Open()), Boxes(water));
         }
     }
 }
