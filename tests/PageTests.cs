@@ -110,7 +110,7 @@ namespace Ex._01.Tests
             Assert.Equal("ford>focus>Engine disel", Info(disel));
             var water = PostBack(disel, "RadioButton2", "DropDownListProducer", "ford", "DropDownListModel", "focus", "Engine", "RadioButton2");
             Assert.Equal("ford>focus>Engine water", Info(water));
-            Assert.Equal(Boxes(Open()), Boxes(water));
+            Assert.Equal(new[] { "AirBags", "RusSmukach", "Klimatik", "Manivela<br/>", "Dvigatel", "Sedalki" }, Boxes(water));
         }
     }
 }
